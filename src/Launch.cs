@@ -84,7 +84,7 @@ namespace BelviNex
       return clone;
     }
 
-    private void OnDestroy() => this.harmony.UnpatchSelf();
+    private void OnDestroy() => this.harmony.UnpatchAll(PluginGUID);
 
     [HarmonyPatch(typeof(Player), nameof(Player.UseStamina))]
     private class Player_UseStamina
@@ -238,7 +238,7 @@ namespace BelviNex
           return;
         }
         buildPieceBuilder.SetupBuildPieces(__instance.m_prefabs);
-        hasSpawned = true;
+        Launch.hasSpawned = true;
         // A dedicated server renders nothing, so the material fix is left to clients.
         if (new ZNet().IsDedicated())
         {
@@ -310,7 +310,7 @@ namespace BelviNex
       this.SetStation(piece, this.workbench);
       switch (gameObject.name)
       {
-        case "RavenwoodColosseum_bal":
+        case "GarraNex_bal":
           piece.m_name = "Ravenwood Colosseum";
           piece.m_description = "";
           this.SetStation(piece, this.stonecutter);

@@ -225,9 +225,10 @@ namespace BelviNex
             if (name.Contains("Standard Surface"))
             {
                 newName = name.Replace("Custom", "Particles");
-                // Strips any trailing "2" so that "Custom/Standard Surface2" becomes
-                // "Particles/Standard Surface".
-                newName = newName.Replace("Standard Surface2","Standard Surface");
+                newName = newName.Replace("Standard Surface","Standard Surface2");
+                // As for Standard Unlit below: "Standard Surface" and "Standard Surface2" both end
+                // up as "Standard Surface2".
+                newName = newName.Replace("Standard Surface22","Standard Surface2");
             }
             if (name.Contains("Standard Unlit"))
             {
