@@ -46,7 +46,6 @@ namespace UnityEngine
             foreach (Component component in original.GetComponents())
             {
                 Component clone = (Component)component.MemberwiseClone();
-                clone.destroyed = false;
                 clone.awake = false;
                 live.Add(clone);
                 copy.Attach(clone);

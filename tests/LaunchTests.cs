@@ -42,9 +42,10 @@ public class LaunchTests
         ObjectDB db = world.WakeObjectDB();
         GameObject bow = new GameObject("Bow");
         bow.AddComponent<ItemDrop>();
-        new DatabaseAddMethods().AddItems(new List<GameObject> { bow });
-        new DatabaseAddMethods().AddRecipes(new List<Recipe> { new Recipe { name = "Recipe_Bow", m_item = bow.GetComponent<ItemDrop>() } });
-        new DatabaseAddMethods().AddStatuseffects(new List<StatusEffect> { new StatusEffect() });
+        DatabaseAddMethods databaseAddMethods = new DatabaseAddMethods();
+        databaseAddMethods.AddItems(new List<GameObject> { bow });
+        databaseAddMethods.AddRecipes(new List<Recipe> { new Recipe { name = "Recipe_Bow", m_item = bow.GetComponent<ItemDrop>() } });
+        databaseAddMethods.AddStatuseffects(new List<StatusEffect> { new StatusEffect() });
         Assert.Empty(Table("Hammer").m_pieces);
         Assert.Equal(new[] { "Recipe_Stone", "Recipe_Bronze" }, db.m_recipes.Select(x => x.name));
         Assert.DoesNotContain(bow, db.m_items);

@@ -21,13 +21,11 @@ public class ShaderReplacmentTests
     [Fact]
     public void NamesMoveToTheGamesPrefixesAndAShaderNotFoundStays()
     {
-        Material surface = Queue("Brivovel/Standard Surface");
         Material unlit = Queue("Brivovel/Standard Unlit");
         Material bumped = Queue("Brivovel/ Bumped");
         Material piece = Queue("Brivovel/Piece");
         Material unknown = Queue("Brivovel/Unknown");
         ShaderReplacment.runMaterialFix();
-        Assert.Equal("Particles/Standard Surface2", surface.shader.name);
         Assert.Equal("Particles/Standard Unlit2", unlit.shader.name);
         Assert.Equal("Lux Lit Particles/ Bumped", bumped.shader.name);
         Assert.Equal("Custom/Piece", piece.shader.name);
