@@ -127,7 +127,7 @@ namespace BelviNex
                         (Dictionary<int, GameObject>)typeof(ObjectDB)
                             .GetField("m_itemByHash", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(
                                 ObjectDB.instance);
-                    m_itemByHash[newPrefab.name.GetHashCode()] = newPrefab;
+                    m_itemByHash[newPrefab.name.GetStableHashCode()] = newPrefab;
                 }
                 else
                 {

@@ -66,12 +66,13 @@ namespace BelviNex
     /// Pairs renderers by GameObject name, and only the first clone renderer with a matching name
     /// takes the source's materials. Clone renderers with no matching name keep whatever they were
     /// instantiated with. The cost is source renderers × clone renderers name comparisons.
+    /// Renderers on inactive objects count too, as clones sit under the inactive PrefabContainer.
     /// </summary>
     public static GameObject fixMaterials(GameObject clone, GameObject source)
     {
-      foreach (MeshRenderer materialRenderer in source.GetComponentsInChildren<MeshRenderer>())
+      foreach (MeshRenderer materialRenderer in source.GetComponentsInChildren<MeshRenderer>(true))
       {
-        foreach (MeshRenderer cloneRenderer in clone.GetComponentsInChildren<MeshRenderer>())
+        foreach (MeshRenderer cloneRenderer in clone.GetComponentsInChildren<MeshRenderer>(true))
         {
           if (materialRenderer.name == cloneRenderer.name)
           {
@@ -199,7 +200,7 @@ namespace BelviNex
       {
         if (p1.m_item == null)
         {
-          return 0;
+          return p2.m_item == null ? 0 : -1;
         }
         if (p2.m_item == null)
         {

@@ -13,7 +13,7 @@ public class ObjectDB : MonoBehaviour
     public List<Recipe> m_recipes = new();
     public List<StatusEffect> m_StatusEffects = new();
 
-    // Items by the hash of their prefab name.
+    // Items by the stable hash of their prefab name.
     private Dictionary<int, GameObject> m_itemByHash = new();
 
     private void Awake()
@@ -35,13 +35,27 @@ public class ObjectDB : MonoBehaviour
         m_itemByHash.Clear();
         foreach (GameObject item in m_items)
         {
-            m_itemByHash[item.name.GetHashCode()] = item;
+            m_itemByHash[item.name.GetStableHashCode()] = item;
         }
     }
 
-    public GameObject GetItemPrefab(string name) => m_itemByHash.GetValueOrDefault(name.GetHashCode());
+    public GameObject GetItemPrefab(string name) => m_itemByHash.GetValueOrDefault(name.GetStableHashCode());
 
     public StatusEffect GetStatusEffect(int nameHash) => m_StatusEffects.Find(x => x.m_nameHash == nameHash);
+}
+
+public static class StringExtensionMethods
+{
+    // The game's hash of a name: the same in every run, unlike string.GetHashCode, which .NET seeds anew each run.
+    public static int GetStableHashCode(this string str)
+    {
+        int hash = 17;
+        foreach (char c in str)
+        {
+            hash = unchecked(hash * 31 + c);
+        }
+        return hash;
+    }
 }
 
 public class ZNetScene : MonoBehaviour

@@ -170,8 +170,10 @@ public class LaunchTests
         Assert.False(clone.activeInHierarchy);
         Assert.NotSame(source.GetComponent<Piece>(), clone.GetComponent<Piece>());
         Assert.Equal(source.GetComponent<MeshRenderer>().sharedMaterials, clone.GetComponent<MeshRenderer>().sharedMaterials);
-        MeshRenderer renderer = new GameObject("bigwood_gate1_bal").AddComponent<MeshRenderer>();
-        Launch.fixMaterials(renderer.gameObject, source);
+        GameObject template = new GameObject("bigwood_gate1_bal");
+        template.transform.parent = Launch.PrefabContainer.transform;
+        MeshRenderer renderer = template.AddComponent<MeshRenderer>();
+        Launch.fixMaterials(template, source);
         Assert.Equal(source.GetComponent<MeshRenderer>().sharedMaterials, renderer.sharedMaterials);
     }
 
