@@ -53,10 +53,10 @@ public class FxReplacment
             {
                 findEffectsAndChange(effectList.m_effectPrefabs);
             }
-            EffectList effectListd = destructible.m_destroyedEffect;
-            if (effectListd != null)
+            EffectList destroyedEffect = destructible.m_destroyedEffect;
+            if (destroyedEffect != null)
             {
-                findEffectsAndChange(effectListd.m_effectPrefabs);
+                findEffectsAndChange(destroyedEffect.m_effectPrefabs);
             }
             
             
@@ -69,16 +69,16 @@ public class FxReplacment
             {
                 findEffectsAndChange(effectList.m_effectPrefabs);
             }
-            EffectList effectListw = projectile.m_hitWaterEffects;
-            if (effectListw != null)
+            EffectList hitWaterEffects = projectile.m_hitWaterEffects;
+            if (hitWaterEffects != null)
             {
-                findEffectsAndChange(effectListw.m_effectPrefabs);
+                findEffectsAndChange(hitWaterEffects.m_effectPrefabs);
             }
-            EffectList effectListo = projectile.m_spawnOnHitEffects;
+            EffectList spawnOnHitEffects = projectile.m_spawnOnHitEffects;
             
-            if (effectListo != null)
+            if (spawnOnHitEffects != null)
             {
-                findEffectsAndChange(effectListo.m_effectPrefabs);
+                findEffectsAndChange(spawnOnHitEffects.m_effectPrefabs);
             }
             
     
@@ -101,7 +101,7 @@ public class FxReplacment
         Destructible? destructible = gameObject.GetComponent<Destructible>();
         if (destructible != null)
         {
-            fixPDestructable(destructible);
+            fixDestructible(destructible);
         }
         MineRock5 minerock5 = gameObject.GetComponent<MineRock5>();
         if (minerock5 != null)
@@ -125,17 +125,17 @@ public class FxReplacment
             findEffectsAndChange(effectList.m_effectPrefabs);
         }
     }
-    private void fixPDestructable(Destructible minerock5)
+    private void fixDestructible(Destructible destructible)
     {
-        EffectList? effectList = minerock5.m_hitEffect;
+        EffectList? effectList = destructible.m_hitEffect;
         if (effectList != null)
         {
             findEffectsAndChange(effectList.m_effectPrefabs);
         }
-        EffectList? effectListd = minerock5.m_destroyedEffect;
-        if (effectListd != null)
+        EffectList? destroyedEffect = destructible.m_destroyedEffect;
+        if (destroyedEffect != null)
         {
-            findEffectsAndChange(effectListd.m_effectPrefabs);
+            findEffectsAndChange(destroyedEffect.m_effectPrefabs);
         }
          
         
@@ -148,25 +148,25 @@ public class FxReplacment
         {
             findEffectsAndChange(effectList.m_effectPrefabs);
         }
-        EffectList? effectListd = minerock5.m_destroyedEffect;
-        if (effectListd != null)
+        EffectList? destroyedEffect = minerock5.m_destroyedEffect;
+        if (destroyedEffect != null)
         {
-            findEffectsAndChange(effectListd.m_effectPrefabs);
+            findEffectsAndChange(destroyedEffect.m_effectPrefabs);
         }
          
         
     }
-    private void fixMineRock(MineRock minerock5)
+    private void fixMineRock(MineRock minerock)
     {
-        EffectList? effectList = minerock5.m_hitEffect;
+        EffectList? effectList = minerock.m_hitEffect;
         if (effectList != null)
         {
             findEffectsAndChange(effectList.m_effectPrefabs);
         }
-        EffectList? effectListd = minerock5.m_destroyedEffect;
-        if (effectListd != null)
+        EffectList? destroyedEffect = minerock.m_destroyedEffect;
+        if (destroyedEffect != null)
         {
-            findEffectsAndChange(effectListd.m_effectPrefabs);
+            findEffectsAndChange(destroyedEffect.m_effectPrefabs);
         }
          
         
@@ -198,60 +198,60 @@ public class FxReplacment
         {
              findEffectsAndChange(effectList.m_effectPrefabs);
         }
-        EffectList? effectListb = character.m_backstabHitEffects;
-        if (effectListb != null)
+        EffectList? backstabHitEffects = character.m_backstabHitEffects;
+        if (backstabHitEffects != null)
         {
-             findEffectsAndChange(effectListb.m_effectPrefabs);
+             findEffectsAndChange(backstabHitEffects.m_effectPrefabs);
         }
-        EffectList? effectListc = character.m_consumeItemEffects;
-        if (effectListc != null)
+        EffectList? consumeItemEffects = character.m_consumeItemEffects;
+        if (consumeItemEffects != null)
         {
-             findEffectsAndChange(effectListc.m_effectPrefabs);
+             findEffectsAndChange(consumeItemEffects.m_effectPrefabs);
         }
-        EffectList?  effectListd = character.m_critHitEffects;
-        if (effectListd != null)
+        EffectList?  critHitEffects = character.m_critHitEffects;
+        if (critHitEffects != null)
         {
-             findEffectsAndChange(effectListd.m_effectPrefabs);
+             findEffectsAndChange(critHitEffects.m_effectPrefabs);
         }
-        EffectList?  effectListe = character.m_deathEffects;
-        if (effectListe != null)
+        EffectList?  deathEffects = character.m_deathEffects;
+        if (deathEffects != null)
         {
-             findEffectsAndChange(effectListe.m_effectPrefabs);
+             findEffectsAndChange(deathEffects.m_effectPrefabs);
         }
-        EffectList?  effectListf = character.m_hitEffects;
-        if (effectListf != null)
+        EffectList?  hitEffects = character.m_hitEffects;
+        if (hitEffects != null)
         {
-             findEffectsAndChange(effectListf.m_effectPrefabs);
+             findEffectsAndChange(hitEffects.m_effectPrefabs);
         }
-        EffectList?  effectListg = character.m_jumpEffects;
-        if (effectListg != null)
+        EffectList?  jumpEffects = character.m_jumpEffects;
+        if (jumpEffects != null)
         {
-             findEffectsAndChange(effectListg.m_effectPrefabs);
+             findEffectsAndChange(jumpEffects.m_effectPrefabs);
         }
-        EffectList?  effectListh = character.m_perfectBlockEffect;
-        if (effectListh != null)
+        EffectList?  perfectBlockEffect = character.m_perfectBlockEffect;
+        if (perfectBlockEffect != null)
         {
-             findEffectsAndChange(effectListh.m_effectPrefabs);
+             findEffectsAndChange(perfectBlockEffect.m_effectPrefabs);
         }
-        EffectList?  effectListi = character.m_pickupEffects;
-        if (effectListi != null)
+        EffectList?  pickupEffects = character.m_pickupEffects;
+        if (pickupEffects != null)
         {
-             findEffectsAndChange(effectListi.m_effectPrefabs);
+             findEffectsAndChange(pickupEffects.m_effectPrefabs);
         }
-        EffectList?  effectListj = character.m_slideEffects;
-        if (effectListj != null)
+        EffectList?  slideEffects = character.m_slideEffects;
+        if (slideEffects != null)
         {
-             findEffectsAndChange(effectListj.m_effectPrefabs);
+             findEffectsAndChange(slideEffects.m_effectPrefabs);
         }
-        EffectList?  effectListk = character.m_tarEffects;
-        if (effectListk != null)
+        EffectList?  tarEffects = character.m_tarEffects;
+        if (tarEffects != null)
         {
-             findEffectsAndChange(effectListk.m_effectPrefabs);
+             findEffectsAndChange(tarEffects.m_effectPrefabs);
         }
-        EffectList?  effectListl = character.m_waterEffects;
-        if (effectListl != null)
+        EffectList?  waterEffects = character.m_waterEffects;
+        if (waterEffects != null)
         {
-             findEffectsAndChange(effectListl.m_effectPrefabs);
+             findEffectsAndChange(waterEffects.m_effectPrefabs);
         }
 
         // Footstep effects are plain GameObject arrays rather than EffectLists, so they are
@@ -265,21 +265,21 @@ public class FxReplacment
             {
               
                 GameObject[]? effectPrefabs = item.m_effectPrefabs;
-                List<GameObject?> effectList2 = new List<GameObject>();
-                effectList2.AddRange(effectPrefabs);
-                for (int i = 0; i < effectList2.Count; i++)
+                List<GameObject?> prefabs = new List<GameObject>();
+                prefabs.AddRange(effectPrefabs);
+                for (int i = 0; i < prefabs.Count; i++)
                 {
-                    if (effectList2[i] != null)
+                    if (prefabs[i] != null)
                     {
-                        string name = effectList2[i].name;
-                        GameObject? gameObject2 = allPrefabs.Find((GameObject x) => x.name == name);
-                        if (gameObject2 != null)
+                        string name = prefabs[i].name;
+                        GameObject? replacement = allPrefabs.Find(x => x.name == name);
+                        if (replacement != null)
                         {
-                            effectList2[i] = gameObject2;
+                            prefabs[i] = replacement;
                         }
                     }
                 }
-                item.m_effectPrefabs = effectList2.ToArray();
+                item.m_effectPrefabs = prefabs.ToArray();
 
             }
         }
@@ -308,25 +308,25 @@ public class FxReplacment
             findEffectsAndChange(effectList.m_effectPrefabs);
         }
 
-        EffectList? effectListb = itemDrop.m_itemData.m_shared.m_hitTerrainEffect;
-        if (effectListb != null)
+        EffectList? hitTerrainEffect = itemDrop.m_itemData.m_shared.m_hitTerrainEffect;
+        if (hitTerrainEffect != null)
         {
-            findEffectsAndChange(effectListb.m_effectPrefabs);
+            findEffectsAndChange(hitTerrainEffect.m_effectPrefabs);
         }
-        EffectList? effectListc = itemDrop.m_itemData.m_shared.m_holdStartEffect;
-        if (effectListc != null)
+        EffectList? holdStartEffect = itemDrop.m_itemData.m_shared.m_holdStartEffect;
+        if (holdStartEffect != null)
         {
-            findEffectsAndChange(effectListc.m_effectPrefabs);
+            findEffectsAndChange(holdStartEffect.m_effectPrefabs);
         }
-        EffectList? effectListd = itemDrop.m_itemData.m_shared.m_trailStartEffect;
-        if (effectListd != null)
+        EffectList? trailStartEffect = itemDrop.m_itemData.m_shared.m_trailStartEffect;
+        if (trailStartEffect != null)
         {
-            findEffectsAndChange(effectListd.m_effectPrefabs);
+            findEffectsAndChange(trailStartEffect.m_effectPrefabs);
         }
-        EffectList? effectListe = itemDrop.m_itemData.m_shared.m_blockEffect;
-        if (effectListe != null)
+        EffectList? blockEffect = itemDrop.m_itemData.m_shared.m_blockEffect;
+        if (blockEffect != null)
         {
-            findEffectsAndChange(effectListe.m_effectPrefabs);
+            findEffectsAndChange(blockEffect.m_effectPrefabs);
         }
         
     }
@@ -341,7 +341,7 @@ public class FxReplacment
             return;
         }
         
-        Piece? piece = gameObject.GetComponent<Piece?>();
+        Piece? piece = gameObject.GetComponent<Piece>();
        
         if (piece != null)
         {
