@@ -1,4 +1,3 @@
-using BelviNex;
 using BepInEx;
 using HarmonyLib;
 using System.Collections.Generic;
@@ -116,42 +115,42 @@ namespace BelviNex
       {
         foreach (GameObject prefab in modResourceLoader.itemPrefabs)
         {
-          AudioSource[] componentsInChildren = prefab.GetComponentsInChildren<AudioSource>(true);
-          for (int j = 0; j < componentsInChildren.Length; j++)
+          AudioSource[] audioSources = prefab.GetComponentsInChildren<AudioSource>(true);
+          for (int j = 0; j < audioSources.Length; j++)
           {
-            componentsInChildren[j].outputAudioMixerGroup = __instance.m_masterMixer.outputAudioMixerGroup;
+            audioSources[j].outputAudioMixerGroup = __instance.m_masterMixer.outputAudioMixerGroup;
           }
         }
         foreach (GameObject prefab in modResourceLoader.buildPrefabs)
         {
-          AudioSource[] componentsInChildren = prefab.GetComponentsInChildren<AudioSource>(true);
-          for (int j = 0; j < componentsInChildren.Length; j++)
+          AudioSource[] audioSources = prefab.GetComponentsInChildren<AudioSource>(true);
+          for (int j = 0; j < audioSources.Length; j++)
           {
-            componentsInChildren[j].outputAudioMixerGroup = __instance.m_masterMixer.outputAudioMixerGroup;
+            audioSources[j].outputAudioMixerGroup = __instance.m_masterMixer.outputAudioMixerGroup;
           }
         }
         foreach (GameObject prefab in modResourceLoader.monsterPrefabs)
         {
-          AudioSource[] componentsInChildren = prefab.GetComponentsInChildren<AudioSource>(true);
-          for (int j = 0; j < componentsInChildren.Length; j++)
+          AudioSource[] audioSources = prefab.GetComponentsInChildren<AudioSource>(true);
+          for (int j = 0; j < audioSources.Length; j++)
           {
-            componentsInChildren[j].outputAudioMixerGroup = __instance.m_masterMixer.outputAudioMixerGroup;
+            audioSources[j].outputAudioMixerGroup = __instance.m_masterMixer.outputAudioMixerGroup;
           }
         }
         foreach (GameObject prefab in modResourceLoader.vfxPrefabs)
         {
-          AudioSource[] componentsInChildren = prefab.GetComponentsInChildren<AudioSource>(true);
-          for (int j = 0; j < componentsInChildren.Length; j++)
+          AudioSource[] audioSources = prefab.GetComponentsInChildren<AudioSource>(true);
+          for (int j = 0; j < audioSources.Length; j++)
           {
-            componentsInChildren[j].outputAudioMixerGroup = __instance.m_masterMixer.outputAudioMixerGroup;
+            audioSources[j].outputAudioMixerGroup = __instance.m_masterMixer.outputAudioMixerGroup;
           }
         }
         foreach (GameObject prefab in modResourceLoader.vegetationPrefabs)
         {
-          AudioSource[] componentsInChildren = prefab.GetComponentsInChildren<AudioSource>(true);
-          for (int j = 0; j < componentsInChildren.Length; j++)
+          AudioSource[] audioSources = prefab.GetComponentsInChildren<AudioSource>(true);
+          for (int j = 0; j < audioSources.Length; j++)
           {
-            componentsInChildren[j].outputAudioMixerGroup = __instance.m_masterMixer.outputAudioMixerGroup;
+            audioSources[j].outputAudioMixerGroup = __instance.m_masterMixer.outputAudioMixerGroup;
           }
         }
       }
@@ -284,10 +283,8 @@ namespace BelviNex
     {
       setupTables(list);
       this.list = list;
-      string[] array = this.piecesNames;
-      for (int i = 0; i < array.Length; i++)
+      foreach (string name in this.piecesNames)
       {
-        string name = array[i];
         GameObject gameObject = list.Find(x => x.name == name);
         if (gameObject == null)
         {
@@ -306,7 +303,7 @@ namespace BelviNex
     /// </summary>
     private void EditBuildPiece(GameObject gameObject)
     {
-      Piece piece = gameObject.gameObject.GetComponent<Piece>();
+      Piece piece = gameObject.GetComponent<Piece>();
       piece.m_resources = new Piece.Requirement[0];
       this.SetStation(piece, this.workbench);
       switch (gameObject.name)
@@ -359,9 +356,9 @@ namespace BelviNex
     {
       Fireplace fireplace = piece.GetComponent<Fireplace>();
       fireplace.m_fuelItem = this.FindItem(this.list, name, false).GetComponent<ItemDrop>();
-      fireplace.m_startFuel = ((startFuel != -1) ? startFuel : fireplace.m_startFuel);
-      fireplace.m_maxFuel = ((maxFuel != -1) ? maxFuel : fireplace.m_maxFuel);
-      fireplace.m_secPerFuel = ((secPerFuel != -1f) ? secPerFuel : fireplace.m_secPerFuel);
+      fireplace.m_startFuel = startFuel != -1 ? startFuel : fireplace.m_startFuel;
+      fireplace.m_maxFuel = maxFuel != -1 ? maxFuel : fireplace.m_maxFuel;
+      fireplace.m_secPerFuel = secPerFuel != -1f ? secPerFuel : fireplace.m_secPerFuel;
     }
 
     private void SetStation(Piece piece, CraftingStation station)
@@ -401,8 +398,7 @@ namespace BelviNex
     {
       List<Piece.Requirement> list = new();
       list.AddRange(piece.m_resources);
-      Piece.Requirement item = createReq(itemName, amount, amountPerLevel, altItem, altAmount, altAmountPerLevel);
-      list.Add(item);
+      list.Add(createReq(itemName, amount, amountPerLevel, altItem, altAmount, altAmountPerLevel));
       piece.m_resources = list.ToArray();
     }
 
@@ -417,18 +413,16 @@ namespace BelviNex
       GameObject gameObject = this.list.Find(x => x.name == name);
       if (gameObject != null)
       {
-        ItemDrop component = gameObject.GetComponent<ItemDrop>();
         requirement.m_amount = amount;
         requirement.m_amountPerLevel = amountPerLevel;
-        requirement.m_resItem = component;
+        requirement.m_resItem = gameObject.GetComponent<ItemDrop>();
       }
       else
       {
         gameObject = this.FindItem(this.list, altItem, false);
-        ItemDrop component2 = gameObject.GetComponent<ItemDrop>();
         requirement.m_amount = altAmount;
         requirement.m_amountPerLevel = altAmountPerLevel;
-        requirement.m_resItem = component2;
+        requirement.m_resItem = gameObject.GetComponent<ItemDrop>();
       }
       return requirement;
     }
@@ -444,8 +438,7 @@ namespace BelviNex
       {
         return gameObject;
       }
-      // gameObject is always null here, so this reduces to isStation.
-      if (gameObject == null & isStation)
+      if (isStation)
       {
         return null;
       }
@@ -469,18 +462,18 @@ namespace BelviNex
       if (gameObject != null)
       {
         Debug.LogWarning("Fixing sign values");
-        TextMeshProUGUI textMeshProUGUI = gameObject.GetComponent<Sign>().m_textWidget;
-        TextMeshProUGUI textMeshProUGUI2 = newSign.GetComponent<Sign>().m_textWidget;
-        textMeshProUGUI2.font = textMeshProUGUI.font;
-        textMeshProUGUI2.color = textMeshProUGUI.color;
-        textMeshProUGUI2.fontSize = textMeshProUGUI.fontSize;
-        textMeshProUGUI2.fontStyle = textMeshProUGUI.fontStyle;
-        textMeshProUGUI2.fontSizeMax = textMeshProUGUI.fontSizeMax;
-        textMeshProUGUI2.fontFeatures = textMeshProUGUI.fontFeatures;
-        textMeshProUGUI2.fontSharedMaterial = textMeshProUGUI.fontSharedMaterial;
-        textMeshProUGUI2.fontSharedMaterials = textMeshProUGUI.fontSharedMaterials;
-        textMeshProUGUI2.fontMaterial = textMeshProUGUI.fontMaterial;
-        textMeshProUGUI2.fontMaterials = textMeshProUGUI.fontMaterials;
+        TextMeshProUGUI signText = gameObject.GetComponent<Sign>().m_textWidget;
+        TextMeshProUGUI newSignText = newSign.GetComponent<Sign>().m_textWidget;
+        newSignText.font = signText.font;
+        newSignText.color = signText.color;
+        newSignText.fontSize = signText.fontSize;
+        newSignText.fontStyle = signText.fontStyle;
+        newSignText.fontSizeMax = signText.fontSizeMax;
+        newSignText.fontFeatures = signText.fontFeatures;
+        newSignText.fontSharedMaterial = signText.fontSharedMaterial;
+        newSignText.fontSharedMaterials = signText.fontSharedMaterials;
+        newSignText.fontMaterial = signText.fontMaterial;
+        newSignText.fontMaterials = signText.fontMaterials;
       }
     }
 
