@@ -21,9 +21,9 @@ namespace BelviNex
 
         public void AddRecipes(List<Recipe> recipes)
         {
-            foreach (Recipe recipesx in recipes)
+            foreach (Recipe recipe in recipes)
             {
-                this.AddRecipe(recipesx);
+                this.AddRecipe(recipe);
             }
         }
 
